@@ -1,0 +1,29 @@
+using UnityEngine;
+
+[System.Serializable]
+ public class ChangeRotatePlants  : MonoBehaviour
+{
+	public Animation rotate1;
+
+	public Animation rotate2;
+
+	public Animation rotate3;
+
+	private bool once;
+
+	public virtual void Start (){
+	}
+
+	public virtual void OnTriggerEnter (Collider other){
+		// Reacts only to the first collider on layer 18; later entries are ignored.
+		if (!once && other.gameObject.layer == 18)
+		{
+			once = true;
+			// A negative speed plays the clip backwards; each named clip must exist on its
+			// Animation.
+			rotate1["Rotar02"].speed = - 1;
+			rotate2["Rotar01"].speed = 1;
+			rotate3["Rotar01"].speed = - 1;
+		}
+	}
+}

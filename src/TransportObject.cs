@@ -1,0 +1,16 @@
+using UnityEngine;
+/// <summary>
+/// Has no behaviour of its own; it may serve as a marker component.
+/// </summary>
+[System.Serializable]
+public class TransportObject: MonoBehaviour {
+    public TransportObject() {}
+    
+    // Use this for initialization
+    public virtual void Start () {
+    }
+    
+    // Update is called once per frame
+    public virtual void Update () {
+    }
+}
