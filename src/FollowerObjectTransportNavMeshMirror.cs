@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// The carried mirror. Brought into a PlaceObjectMirror's trigger it becomes that place's mirror
+/// and sets off its mechanism; taken out, the place's mechanism goes off. MirrorsManager sets its
+/// mLightState.
+/// </summary>
+[System.Serializable]
+public class FollowerObjectTransportNavMeshMirror : MonoBehaviour {
+
+	public int mLightState;
+
+	public virtual void OnTriggerEnter (Collider other) {
+		PlaceObjectMirror place = (PlaceObjectMirror)other.GetComponent(typeof(PlaceObjectMirror));
+		if (place) {
+			place.mMirror = this;
+			place.activeMehcanism();
+		}
+	}
+
+	public virtual void OnTriggerExit (Collider other) {
+		PlaceObjectMirror place = (PlaceObjectMirror)other.GetComponent(typeof(PlaceObjectMirror));
+		if (place)
+			place.desactiveMechanism();
+	}
+}
