@@ -434,6 +434,7 @@ public class popUpTutorial : MonoBehaviour {
 						if (soundTalk == null)
 						{
 							soundTalk = (AudioSource)gameObject.AddComponent("AudioSource");
+						}
                         switch (GameGlobal.GetInstance().CurrentLevel())
                         {
 
@@ -445,7 +446,6 @@ public class popUpTutorial : MonoBehaviour {
                                 soundTalk.clip = Resources.Load(soundTalks[numDialog] as String) as AudioClip; talking = true; break;                            
 
                         }
-						}
 					}           
 					soundTalk.minDistance = 100;
 					

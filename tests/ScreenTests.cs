@@ -104,7 +104,7 @@ public class ScreenTests : Scene
 
 	[Theory]
 	[InlineData("Stinger", "Maja_093 Maja_094 Maja_095", "b")]
-	[InlineData("Bird", " Maja_100 Maja_101", "")]
+	[InlineData("Bird", "Maja_099 Maja_100 Maja_101", "")]
 	public void TutorialVoiceFollowsTheStagesClipList(string stage, string clips, string level2)
 	{
 		GameGlobal.GetInstance().mStage = stage;
