@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The carried mirror. Brought into a PlaceObjectMirror's trigger it becomes that place's mirror
-/// and sets off its mechanism; taken out, the place's mechanism goes off. MirrorsManager sets its
-/// mLightState.
+/// The carried mirror. Brought into an empty PlaceObjectMirror's trigger it becomes that place's
+/// mirror and sets off its mechanism; taken out, its place's mechanism goes off. MirrorsManager
+/// sets its mLightState.
 /// </summary>
 [System.Serializable]
 public class FollowerObjectTransportNavMeshMirror : MonoBehaviour {
@@ -12,7 +12,7 @@ public class FollowerObjectTransportNavMeshMirror : MonoBehaviour {
 
 	public virtual void OnTriggerEnter (Collider other) {
 		PlaceObjectMirror place = (PlaceObjectMirror)other.GetComponent(typeof(PlaceObjectMirror));
-		if (place) {
+		if (place && !place.mMirror) {
 			place.mMirror = this;
 			place.activeMehcanism();
 		}
@@ -20,7 +20,7 @@ public class FollowerObjectTransportNavMeshMirror : MonoBehaviour {
 
 	public virtual void OnTriggerExit (Collider other) {
 		PlaceObjectMirror place = (PlaceObjectMirror)other.GetComponent(typeof(PlaceObjectMirror));
-		if (place)
+		if (place && place.mMirror == this)
 			place.desactiveMechanism();
 	}
 }

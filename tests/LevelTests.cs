@@ -139,6 +139,21 @@ public class LevelTests : Scene
 	}
 
 	[Fact]
+	public void AMirrorCarriedThroughAFilledPlaceLeavesItsMirrorAndTheLitChain()
+	{
+		PlaceObjectMirror[] places = MirrorPlaces(out FollowerObjectTransportNavMeshMirror[] mirrors, out DestroyObjectMirors target);
+		mirrors[0].transform.position = places[0].transform.position;
+		mirrors[1].transform.position = places[1].transform.position;
+		Run(0.1f);
+		mirrors[2].transform.position = places[0].transform.position;
+		Run(0.1f);
+		mirrors[2].transform.position = new Vector3(10, 0, -10);
+		Run(0.6f);
+		Assert.True(places[0].activate && places[0].mMirror == mirrors[0]);
+		Assert.Equal(new[] { 2, 1 }, new[] { mirrors[0].mLightState, mirrors[1].mLightState });
+	}
+
+	[Fact]
 	public void DoorWithHandleRisesWithTheHandleAndOpensTheWayForAgents()
 	{
 		EngineLoop.navLayers = new[] { "Default", "Not Walkable", "Jump", "Door03" };
