@@ -3,8 +3,8 @@ using System.Collections;
 
 /// <summary>
 /// The in-game HUD on "00GUIInGameCamera". Its buttons hide while a tutorial runs and come back
-/// after it; a click on tutoCollider, the tutorial's replay button, seen through this object's
-/// camera, sets tutoPressed.
+/// after it; a click on tutoCollider, the tutorial's replay button where the level has one, seen
+/// through this object's camera, sets tutoPressed.
 /// </summary>
 [System.Serializable]
 public class ButtonCall : MonoBehaviour {
@@ -26,7 +26,7 @@ public class ButtonCall : MonoBehaviour {
 
 	public virtual void Update () {
 		RaycastHit hit;
-		if (Input.GetMouseButtonUp(0) && tutoCollider.Raycast(((Camera)GetComponent(typeof(Camera))).ScreenPointToRay(Input.mousePosition), out hit, 100f))
+		if (Input.GetMouseButtonUp(0) && tutoCollider && tutoCollider.Raycast(((Camera)GetComponent(typeof(Camera))).ScreenPointToRay(Input.mousePosition), out hit, 100f))
 			tutoPressed = true;
 	}
 }

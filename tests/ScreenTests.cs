@@ -251,7 +251,9 @@ public class ScreenTests : Scene
 		gameAmbient = Add<AudioSource>(Make("Ambient", sounds));
 		Add<AudioSource>(Make("sc10", sounds));
 		Add<AudioSource>(Make("click", sounds));
-		Add<Camera>(Make("00GUIInGameCamera"));
+		GameObject hud = Make("00GUIInGameCamera");
+		Add<Camera>(hud);
+		Add<ButtonCall>(hud);
 		Add<Camera>(Make("00Camera_Patrol"));
 		maya = Player();
 		GameObject screen = Make("TimeOut");
