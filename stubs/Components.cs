@@ -169,6 +169,17 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Disabled, the agent leaves the navigation mesh and drops its path.</summary>
+		public override bool enabled
+		{
+			get => base.enabled;
+			set
+			{
+				base.enabled = value;
+				hasDestination &= value;
+			}
+		}
+
 		public void Resume() => stopped = false;
 		public void Stop(bool stopUpdates) => stopped = true;
 

@@ -68,7 +68,7 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		public bool enabled = true;
+		public virtual bool enabled { get; set; } = true;
 	}
 
 	public class MonoBehaviour : Behaviour

@@ -191,10 +191,10 @@ public class LevelTests : Scene
 	{
 		EngineLoop.navLayers = new[] { "Default", "Door01" };
 		GameObject panel = Make("Panel");
-		GameObject blocker = Make("Log");
+		GameObject blocker = Make("Log", null, 0, 0, 0, 9);
 		AudioSource creak = Add<AudioSource>(blocker);
 		PlaceObject place = Add<PlaceObject>(Make("Place"));
-		NavMeshAgent agent = Add<NavMeshAgent>(Make("Ant", null, 5));
+		NavMeshAgent agent = Add<NavMeshAgent>(Make("Ant", null, 0.3f));
 		agent.walkableMask = 1;
 		OpenDoorWithObstacle d = Add<OpenDoorWithObstacle>(Make("Door"));
 		d.mCollider = Body(blocker);
@@ -221,6 +221,12 @@ public class LevelTests : Scene
 		Assert.Equal(1, agent.walkableMask);
 		Run(5);
 		Assert.Equal(0, panel.transform.position.y);
+		Assert.Equal(2.3f, agent.transform.position.x);
+		place.activeMehcanism();
+		Run(5);
+		place.desactiveMechanism();
+		Run(5);
+		Assert.Equal(2.3f, agent.transform.position.x);
 	}
 
 	[Fact]
