@@ -450,8 +450,9 @@ public class popUpTutorial : MonoBehaviour {
 					soundTalk.minDistance = 100;
 					
 					// Some levels rebuild the clip list here just before the first line plays.
-					// These calls overwrite the shared list for the rest of this dialog.
-					if (numDialog < soundTalks.Count)
+					// These calls overwrite the shared list for the rest of this dialog. An empty
+					// list, a level missing from Start's switch, still reaches them.
+					if (numDialog < soundTalks.Count || soundTalks.Count == 0)
 					{
                         switch (GameGlobal.GetInstance().CurrentLevel())
                         {
@@ -530,9 +531,9 @@ public class popUpTutorial : MonoBehaviour {
 						
 						soundTalk.Play();
 					}
-                    // This runs for a one-line dialog in Forest level 3. It sets mLevel2 to "b"
-                    // and prepares clips 74 to 79 for later use.
-                    if (dialog.Length == 1 && GameGlobal.GetInstance().mStage == "Forest" && GameGlobal.GetInstance().mLevel == 3)
+                    // This runs for a one-line dialog in Forest level 3, on its first run. It sets
+                    // mLevel2 to "b" and prepares clips 74 to 79 for later use.
+                    if (dialog.Length == 1 && numTutos == 1 && GameGlobal.GetInstance().mStage == "Forest" && GameGlobal.GetInstance().mLevel == 3)
 					{
                         GameGlobal.GetInstance().mLevel2 = "b";
                         soundTalks = InitRecord(74, 79, 100);
@@ -551,8 +552,8 @@ public class popUpTutorial : MonoBehaviour {
                         case "Meadow_1":
                             // In Meadow_1, lines 5 and 6 have no recording. Lines 7 to 11
                             // therefore use the clip two places earlier; for example, line 7 plays
-                            // soundTalks[5].
-                            if (numDialog == 5 || numDialog == 6) talking = false;
+                            // soundTalks[5]. A line past the last clip is silent.
+                            if (numDialog == 5 || numDialog == 6 || numDialog - 2 >= soundTalks.Count) talking = false;
                             else
                             {
                                 if (numDialog == 7 || numDialog == 8 || numDialog == 9 || numDialog == 10 || numDialog == 11)
@@ -585,8 +586,8 @@ public class popUpTutorial : MonoBehaviour {
                             break;
                         case "Meadow_3bbbb":
                             // Meadow_3bbbb line 1 is silent, and the lines after it shift back by
-                            // one clip.
-                            if (numDialog != 1)
+                            // one clip, up to the last clip.
+                            if (numDialog != 1 && numDialog - 1 < soundTalks.Count)
                             {
                                 soundTalk.clip = Resources.Load(soundTalks[numDialog - 1] as String) as AudioClip; talking = true;
                             }
@@ -611,8 +612,9 @@ public class popUpTutorial : MonoBehaviour {
                     }
 					if (talking == r)
 						soundTalk.Play();
-                    // On the last line, "b" is appended to mLevel2, except in the Bird stage.
-                    if (dialog.Length == numDialog + 1 && GameGlobal.GetInstance().mStage != "Bird")
+                    // On the last line of the first run, "b" is appended to mLevel2, except in
+                    // the Bird stage. A replay leaves it.
+                    if (dialog.Length == numDialog + 1 && numTutos == 1 && GameGlobal.GetInstance().mStage != "Bird")
                         GameGlobal.GetInstance().mLevel2 = GameGlobal.GetInstance().mLevel2 + "b";
 
                     Debug.Log("After Stage: " + GameGlobal.GetInstance().CurrentLevel());

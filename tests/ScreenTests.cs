@@ -81,14 +81,28 @@ public class ScreenTests : Scene
 		Assert.Equal("b", GameGlobal.GetInstance().mLevel2);
 	}
 
-	[Fact]
-	public void TutorialRunsOnceOnEntryAndAgainFromTheReplayButtonNearItsSpot()
+	/// <summary>Another tutorial of the level runs between the first run and the replay.</summary>
+	[Theory]
+	[InlineData("Meadow", 1, "Hello Maya!|Bye.", "bb")]
+	[InlineData("Forest", 3, "Hello Maya!", "bb")]
+	public void TutorialRunsOnceOnEntryAndAgainFromTheReplayButtonNearItsSpot(string stage, int level, string lines, string level2)
 	{
-		Tutorial("Hello Maya!");
-		Run(1.6f);
-		EngineLoop.Press(KeyCode.Space);
-		Run(3.2f);
+		GameGlobal.GetInstance().mStage = stage;
+		GameGlobal.GetInstance().mLevel = level;
+		Tutorial(lines.Split('|'));
+		void Talk()
+		{
+			foreach (string line in tutorial.dialog)
+			{
+				Run(1.6f);
+				EngineLoop.Press(KeyCode.Space);
+			}
+			Run(0.1f);
+		}
+		Talk();
+		Run(3.1f);
 		Assert.True(replay.active);
+		GameGlobal.GetInstance().mLevel2 += "b";
 		maya.transform.position = new Vector3(0, 0, -20);
 		Run(0.6f);
 		Assert.False(replay.active);
@@ -100,21 +114,29 @@ public class ScreenTests : Scene
 		Run(0.3f);
 		Assert.Equal(150, Camera.mainCamera.farClipPlane);
 		Assert.True(maya.GetComponent<MayaController>().inTutorial);
+		Talk();
+		Assert.Equal((80, level2), (Camera.mainCamera.farClipPlane, GameGlobal.GetInstance().mLevel2));
 	}
 
+	/// <summary>One line per clip heard, "-" where the line is silent.</summary>
 	[Theory]
-	[InlineData("Stinger", "Maja_093 Maja_094 Maja_095", "b")]
-	[InlineData("Bird", "Maja_099 Maja_100 Maja_101", "")]
-	public void TutorialVoiceFollowsTheStagesClipList(string stage, string clips, string level2)
+	[InlineData("Stinger", 0, "", "Maja_093 Maja_094 Maja_095", "b")]
+	[InlineData("Bird", 0, "", "Maja_099 Maja_100 Maja_101", "")]
+	[InlineData("Meadow", 3, "bbbb", "Maja_038 - Maja_039 Maja_040 -", "bbbbb")]
+	[InlineData("Meadow", 1, "", "Maja_001 Maja_002 Maja_003 Maja_004 Maja_005 - - Maja_006 Maja_007 Maja_008 Maja_009 -", "b")]
+	public void TutorialVoiceFollowsTheStagesClipList(string stage, int level, string level2Before, string clips, string level2)
 	{
 		GameGlobal.GetInstance().mStage = stage;
-		GameGlobal.GetInstance().mLevel = 0;
-		Tutorial("One.", "Two.", "Three.");
+		GameGlobal.GetInstance().mLevel = level;
+		GameGlobal.GetInstance().mLevel2 = level2Before;
+		string[] lines = clips.Split(' ');
+		Tutorial(lines.Select((clip, line) => "Line " + line + ".").ToArray());
 		List<string> heard = new List<string>();
-		for (int line = 0; line < 3; line++)
+		for (int line = 0; line < lines.Length; line++)
 		{
 			Run(1.6f);
-			heard.Add(spot.GetComponent<AudioSource>().clip?.name.Split('/').Last());
+			AudioSource voice = spot.GetComponent<AudioSource>();
+			heard.Add(voice.isPlaying ? voice.clip.name.Split('/').Last() : "-");
 			EngineLoop.Press(KeyCode.Space);
 		}
 		Assert.Equal((clips, level2), (string.Join(" ", heard), GameGlobal.GetInstance().mLevel2));
