@@ -46,6 +46,7 @@ public class rewardWin : MonoBehaviour
 	public virtual void OnEnable()
 	{
 		mCherryCount = GameGlobal.GetInstance().mGameProgress.cherryTemp;
+		currentStar = 0;
 		mCam = (Camera)GetComponent(typeof(Camera));
 		chest01.gameObject.active = false;
 		chest02.gameObject.active = false;
@@ -295,7 +296,7 @@ public class rewardWin : MonoBehaviour
 		reload.collider.enabled = true;
 		menu.renderer.enabled = true;
 		menu.collider.enabled = true;
-		menu2.renderer.enabled = false;
+		menu2.renderer.enabled = true;
 		// Polls for input once per frame until a choice sets shouldUpdate to false.
 		while (shouldUpdate)
 		{

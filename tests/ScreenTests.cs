@@ -226,6 +226,13 @@ public class ScreenTests : Scene
 		Assert.Equal(reveals, string.Join(" ", Reveal(win, 7)));
 		Assert.True(gameAmbient.volume <= 0 && win.ambient.volume > 0.99f);
 		Assert.True(win.next.renderer.enabled && win.reload.collider.enabled && win.menu.renderer.enabled);
+		win.gameObject.active = false;
+		Run(0.02f);
+		foreach (GameObject fallen in new[] { win.chest02, win.chest01, win.fruit })
+			fallen.transform.localPosition = new Vector3();
+		win.gameObject.active = true;
+		Run(0.02f);
+		Assert.Equal(reveals, string.Join(" ", Reveal(win, 7)));
 	}
 
 	[Theory]
