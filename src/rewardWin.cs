@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// Shows earned stars one at a time after a win, then waits for next level, replay or menu clicks.
@@ -326,7 +325,7 @@ public class rewardWin : MonoBehaviour
 				// Clearing the flag stops the polling loop, so a second click cannot start another
 				// load.
 				shouldUpdate = false;
-				Debug.Log(RuntimeServices.op_Addition("AppLevel: ", Application.loadedLevel.ToString()));
+				Debug.Log("AppLevel: " + Application.loadedLevel);
 				SetLevelVaribleForSound();
 				// Relies on the next level being the next scene in build order.
 				Application.LoadLevelAsync(Application.loadedLevel + 1);
@@ -358,7 +357,7 @@ public class rewardWin : MonoBehaviour
 	/// </summary>
 	public virtual void SetLevelVaribleForSound()
 	{
-		Debug.Log(RuntimeServices.op_Addition("AppLevel Before: ", GameGlobal.GetInstance().mLevel));
+		Debug.Log("AppLevel Before: " + GameGlobal.GetInstance().mLevel);
 		GameGlobal.GetInstance().mLevel2 = string.Empty;
 		switch (GameGlobal.GetInstance().mLevel)
 		{
@@ -402,7 +401,7 @@ public class rewardWin : MonoBehaviour
 				}
 		}
 
-		Debug.Log(RuntimeServices.op_Addition("AppLevel: After", GameGlobal.GetInstance().mLevel));
+		Debug.Log("AppLevel: After" + GameGlobal.GetInstance().mLevel);
 	}
 
 	/// <summary>

@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [System.Serializable]
 public class timeOutWin : MonoBehaviour
