@@ -13,7 +13,7 @@ public class shadowTextMesh : MonoBehaviour
 	public virtual void Start()
 	{
 		mText = (TextMesh)GetComponent(typeof(TextMesh));
-		mTextParent = (TextMesh)((Transform)transform.parent).GetComponent(typeof(TextMesh));
+		mTextParent = (TextMesh)transform.parent.GetComponent(typeof(TextMesh));
 		mRender = (Renderer)GetComponent(typeof(Renderer));
 	}
 

@@ -11,8 +11,8 @@ public class Stinger_DestroyRoca: MonoBehaviour {
     }
     public virtual void Start () {
         // Both children must exist by these names; the crumble model starts hidden.
-        zarzaAnim01 = transform.FindChild("FB_Stinger_Rock_ANIM").transform;
-        zarzaAnim02 = transform.FindChild("mRender").transform;
+        zarzaAnim01 = transform.FindChild("FB_Stinger_Rock_ANIM");
+        zarzaAnim02 = transform.FindChild("mRender");
         anim01 = ( Animation )zarzaAnim01.GetComponent(typeof(Animation)) ;
         zarzaAnim01.gameObject.active = false;
     }

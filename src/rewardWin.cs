@@ -412,12 +412,12 @@ public class rewardWin : MonoBehaviour
 	{
 		shouldUpdate = false;
 		clickSound.Play();
-		var camTransition = ((Transform)transform.Find("Plano1x1")).gameObject;
+		var camTransition = transform.Find("Plano1x1").gameObject;
 		camTransition.active = true;
 		((Animation)camTransition.GetComponent(typeof(Animation)))["cameraTransitionIN"].speed = -1;
 		((Animation)camTransition.GetComponent(typeof(Animation)))["cameraTransitionIN"].normalizedTime = 1;
 		((Animation)camTransition.GetComponent(typeof(Animation))).Play("cameraTransitionIN");
-		camTransition = ((Transform)transform.Find("loadingMaya")).gameObject;
+		camTransition = transform.Find("loadingMaya").gameObject;
 		((Renderer)camTransition.GetComponent(typeof(Renderer))).enabled = true;
 		((Animation)camTransition.GetComponent(typeof(Animation)))["cameraTransitionIN"].speed = -1;
 		((Animation)camTransition.GetComponent(typeof(Animation)))["cameraTransitionIN"].normalizedTime = 1;

@@ -30,7 +30,7 @@ public class timeOutWin : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator plane()
 	{
-		var mAnim = (Animation)((Transform)transform.Find("Plano1x1")).GetComponent(typeof(Animation));
+		var mAnim = (Animation)transform.Find("Plano1x1").GetComponent(typeof(Animation));
 		mAnim["cameraTransitionIN"].normalizedTime = 1f;
 		mAnim["cameraTransitionIN"].speed = -1;
 		mAnim.Play("cameraTransitionIN");
@@ -122,13 +122,13 @@ public class timeOutWin : MonoBehaviour
 	{
 		shouldUpdate = false;
 		clickSound.Play();
-		var camTransition = ((Transform)transform.Find("Plano1x1")).gameObject;
+		var camTransition = transform.Find("Plano1x1").gameObject;
 		camTransition.active = true;
 		((Animation)camTransition.GetComponent(typeof(Animation)))["cameraTransitionIN"].speed = -1;
 		((Animation)camTransition.GetComponent(typeof(Animation))).Play("cameraTransitionIN");
 		if (camTransition.transform.GetChildCount() > 0)
 		{
-			((Transform)camTransition.transform.GetChild(0)).gameObject.active = true;
+			camTransition.transform.GetChild(0).gameObject.active = true;
 		}
 
 		while (true)
