@@ -31,7 +31,6 @@ public class OpenDoorWithObstacle: MonoBehaviour {
 	
 	// Update is called once per frame
 	public virtual void Update () {
-        bool activate = true;
         // mTime is a 0..1 progress value; at speed 0.2 a full sink takes 5 seconds.
         if (mTimeSpeed != 0 )
             mTime += Time.deltaTime * mTimeSpeed;
@@ -40,22 +39,19 @@ public class OpenDoorWithObstacle: MonoBehaviour {
         float result = mTime * (mEndPosition - mStartPosition) + mStartPosition;
 
         Vector3 currentPosition = mGrpahicObject.position;
-        float mYClamp;
-        Vector3 mYPosition;
-        currentPosition.y = mYClamp = result;
-        mGrpahicObject.position = mYPosition = currentPosition;
+        currentPosition.y = result;
+        mGrpahicObject.position = currentPosition;
         // Second clamp keeps the panel between end and start heights even if the position was
         // changed elsewhere.
-        mYClamp = Mathf.Clamp(mGrpahicObject.position.y, mEndPosition, mStartPosition);
-        mYPosition = mGrpahicObject.position;
-        mYPosition.y = mYClamp;
-        mGrpahicObject.position = mYPosition;
+        Vector3 clampedPosition = mGrpahicObject.position;
+        clampedPosition.y = Mathf.Clamp(mGrpahicObject.position.y, mEndPosition, mStartPosition);
+        mGrpahicObject.position = clampedPosition;
         //abrir con manija
 
-        if ( !isNavActive && mPlaceableObject.activate == activate )
+        if ( !isNavActive && mPlaceableObject.activate )
             mTimeSpeed = 0.2f;
         //cerrar con manija
-        if ( isNavActive == activate && !mPlaceableObject.activate )
+        if ( isNavActive && !mPlaceableObject.activate )
             mTimeSpeed = -0.2f;
         // The sound starts only while opening and in the first half of travel, and is not
         // restarted while already playing.
@@ -66,7 +62,7 @@ public class OpenDoorWithObstacle: MonoBehaviour {
         if ( !isNavActive && mTimeSpeed > 0 && mTime > 0.6f )
             waitAndActive();
         //se debe cerrar las manijas hasta que realmente se haya cerrado
-        if ( isNavActive == activate && mTimeSpeed < 0 && mTime <= 0.9f )
+        if ( isNavActive && mTimeSpeed < 0 && mTime <= 0.9f )
             desActvieNav();
 	}
     /// <summary>
@@ -75,11 +71,10 @@ public class OpenDoorWithObstacle: MonoBehaviour {
     /// </summary>
     public virtual void waitAndActive(){
         isNavActive = true;
-        bool active = true;
         mCollider.active = false ; //desactivo el collider de tronco, para que el personaje pueda pasar por el lugar
         if ( mNavObject ) {
             foreach ( NavMeshAgent w1 in agents )
-                if ( w1.active== active ) 
+                if ( w1.active ) 
                     StartCoroutine(waitAndEnable2(w1));
         }
     }
@@ -107,7 +102,6 @@ public class OpenDoorWithObstacle: MonoBehaviour {
     public virtual void desActvieNav() {
         isNavActive = false;
         mCollider.active = true;
-        bool active = true;
         string doorName = "Door";
         if ( mNavLayer < 10 )
             doorName += "0" + mNavLayer;
@@ -115,7 +109,7 @@ public class OpenDoorWithObstacle: MonoBehaviour {
             doorName += string.Empty + mNavLayer;
         
         foreach ( NavMeshAgent w2 in agents )
-            if ( w2.active== active ) 
+            if ( w2.active ) 
                 StartCoroutine(waitAndDisablee2(w2));
     }
 
@@ -133,13 +127,11 @@ public class OpenDoorWithObstacle: MonoBehaviour {
         // Raycast mask 512 selects physics layer 9 only.
         int layerMask = 512;
         RaycastHit hitInfo=new RaycastHit();
-        float mDistanceoffMesh=100;
 
         // If something on that layer lies below the agent, it is pushed 2 units sideways along
         // that object's right axis, to whichever side it already stands on; the agent is disabled
         // during the move so the teleport is not overridden.
         if( Physics.Raycast(origin, Vector3.up*-1, out hitInfo, 50, layerMask) ) {
-            mDistanceoffMesh=hitInfo.distance;
             Debug.Log("Estorbando");
             agent.enabled=false;
             if(hitInfo.transform.InverseTransformPoint(hitInfo.point).x>0)

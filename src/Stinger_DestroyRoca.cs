@@ -27,10 +27,8 @@ public class Stinger_DestroyRoca: MonoBehaviour {
         // whole object is destroyed.
         while (amountY > -2){
             Vector3 currentPosition = zarzaAnim01.localPosition;
-            float mYClamp;
-            Vector3 mYPosition;
-            currentPosition.y=mYClamp=zarzaAnim01.localPosition.y-Time.deltaTime*0.4f;
-            zarzaAnim01.localPosition=mYPosition=currentPosition;
+            currentPosition.y=zarzaAnim01.localPosition.y-Time.deltaTime*0.4f;
+            zarzaAnim01.localPosition=currentPosition;
             amountY-=Time.deltaTime*0.4f;
             yield return null;
         }
