@@ -182,17 +182,14 @@ public class Enemy_Water : MonoBehaviour {
 		
 		while(isAttacking){
 			
-			Collider[] hitInfo  = null;
-		    int layerMask = 0 , cask = 0;
-			
-			layerMask = 14336;
-			hitInfo = Physics.OverlapSphere(originRay.position, 1.2f, layerMask);
+			int layerMask = 14336;
+			Collider[] hits = Physics.OverlapSphere(originRay.position, 1.2f, layerMask);
 			
 		    // Only followers with goToHome of 0 are damaged; every collider in the mask is assumed
 		    // to carry a FollowerController.
-		    for(cask = 0 ; cask < hitInfo.Length ; cask++)
-		         if(((FollowerController)hitInfo[cask].transform.GetComponent(typeof(FollowerController))).goToHome == 0){
-		        	((FollowerController)hitInfo[cask].transform.GetComponent(typeof(FollowerController))).Damage();
+		    for(int i = 0 ; i < hits.Length ; i++)
+		         if(((FollowerController)hits[i].transform.GetComponent(typeof(FollowerController))).goToHome == 0){
+		        	((FollowerController)hits[i].transform.GetComponent(typeof(FollowerController))).Damage();
 					avoidNextTime = true;
 		        }
 			
@@ -210,16 +207,13 @@ public class Enemy_Water : MonoBehaviour {
 		
 		while(isAttacking){
 			
-			Collider[] hitInfo  = null;
-		    int layerMask = 0 , cask = 0;
-			
-			layerMask = 262144;
-			hitInfo = Physics.OverlapSphere(originRay.position, 1.2f, layerMask);
+			int layerMask = 262144;
+			Collider[] hits = Physics.OverlapSphere(originRay.position, 1.2f, layerMask);
 			
 		    // The player is damaged once per attack: the first overlap ends this check.
-		    for(cask = 0 ; cask < hitInfo.Length ; cask++){
+		    for(int i = 0 ; i < hits.Length ; i++){
 				Debug.Log("Te he dado");
-				((MayaController)hitInfo[cask].transform.GetComponent(typeof(MayaController))).Damage();
+				((MayaController)hits[i].transform.GetComponent(typeof(MayaController))).Damage();
 				avoidNextTime = true;
 				StartCoroutine(waitToAvoid());
 				yield break;
@@ -229,6 +223,6 @@ public class Enemy_Water : MonoBehaviour {
 		}
 		
 		
-	}//end checkforAnts
+	}//end checkForMaya
 	
 }//end clas
