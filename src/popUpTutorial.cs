@@ -155,10 +155,10 @@ public class popUpTutorial : MonoBehaviour {
         for (int i = from; i <= count; ++i)
         {
             {
-                AudioSource mS = (AudioSource)gameObject.GetComponent("AudioSource");
-                if (mS == null)
+                AudioSource source = (AudioSource)gameObject.GetComponent("AudioSource");
+                if (source == null)
                 {
-                    mS = (AudioSource)gameObject.AddComponent("AudioSource");
+                    source = (AudioSource)gameObject.AddComponent("AudioSource");
                 }
             }
 
@@ -217,10 +217,10 @@ public class popUpTutorial : MonoBehaviour {
 
             // Example path for clip 23 in Meadow_2 in English: Record/English/Meadow_2/Maja_023.
             // This string is later passed to Resources.Load.
-            String stageName = "Record/" + language + "/" + GameGlobal.GetInstance().CurrentLevel() + "/" + name;
+            String clipPath = "Record/" + language + "/" + GameGlobal.GetInstance().CurrentLevel() + "/" + name;
 
-            Debug.Log(stageName);
-            soundTalks.Add(stageName);
+            Debug.Log(clipPath);
+            soundTalks.Add(clipPath);
         }
 
         return soundTalks;
@@ -408,7 +408,6 @@ public class popUpTutorial : MonoBehaviour {
 	public IEnumerator processDialog () 
 	{
 		AudioSource soundTalk = null;
-		bool r = true;
 		
 		if(dialog.Length == 0)
 			yield break;
@@ -482,7 +481,7 @@ public class popUpTutorial : MonoBehaviour {
 					// When a first line contains one of these phrases, mLevel2 is set and the clip
 					// list is rebuilt from the matching range. The clip is chosen by the dialog's
 					// own text, not only by the level name.
-					if (talking == r)
+					if (talking)
 					{
 						Debug.Log(dialog[numDialog]);
 						
@@ -610,7 +609,7 @@ public class popUpTutorial : MonoBehaviour {
                             break;
 
                     }
-					if (talking == r)
+					if (talking)
 						soundTalk.Play();
                     // On the last line of the first run, "b" is appended to mLevel2, except in
                     // the Bird stage. A replay leaves it.

@@ -113,20 +113,20 @@ public class rewardWin : MonoBehaviour
 	/// <summary>
 	/// Same pattern as playMaya for the second character. The value must be 1 to 3.
 	/// </summary>
-	public virtual IEnumerator playPaul(int mayaAnim)
+	public virtual IEnumerator playPaul(int paulAnim)
 	{
 		string animString = null;
-		if (mayaAnim == 1)
+		if (paulAnim == 1)
 		{
 			animString = "Paul_Reward01";
 		}
 
-		if (mayaAnim == 2)
+		if (paulAnim == 2)
 		{
 			animString = "Paul_Reward02";
 		}
 
-		if (mayaAnim == 3)
+		if (paulAnim == 3)
 		{
 			animString = "Paul_Reward03";
 		}
