@@ -15,7 +15,7 @@ public class MirrorsManager : MonoBehaviour {
 			
 			if( i + 1 < mPlaceable.Length){
 				
-				mPlaceable[i].lightDistance = (mPlaceable[i + 1].transform.position - mPlaceable[i].transform.position).magnitude + 0 ;
+				mPlaceable[i].lightDistance = (mPlaceable[i + 1].transform.position - mPlaceable[i].transform.position).magnitude;
 			}else
 				mPlaceable[i].lightDistance = (mDestroy.transform.position - mPlaceable[ mPlaceable.Length - 1].transform.position).magnitude + 5 ;
 		}

@@ -9,7 +9,6 @@ public class OpenDoorWithHandle : MonoBehaviour {
 	public int mNavLayer;
 	public Transform mGrpahicObject;
 	public Animation mAnimation;
-	private bool once;
 	private float mStartPosition;
 	private float mEndPosition;
 	

@@ -18,8 +18,7 @@ public class aaNavTest : MonoBehaviour
         agent.destination = destiny.position;
         // Squared distance, so the thresholds 1 and 7 correspond to about 1 and 2.65 units.
         float dist = (transform.position - agent.destination).sqrMagnitude;
-        bool isPlaying = false;
-        isPlaying = dist < 1 ? false : true;
+        bool isPlaying = dist >= 1;
         if (isPlaying)
         {
             if (dist > 7)

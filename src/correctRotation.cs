@@ -5,10 +5,9 @@ using UnityEngine;
 {
 	public virtual void Start (){
 		// Sets the local yaw to 180 degrees and keeps the x and z Euler angles.
-		int w = 180;
 		Quaternion r = transform.localRotation;
 		Vector3 e = r.eulerAngles;
-		e.y = w;
+		e.y = 180;
 		r.eulerAngles = e;
 		transform.localRotation = r;
 	}

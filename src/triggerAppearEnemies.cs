@@ -11,13 +11,8 @@ using UnityEngine;
 	/// Hides every listed enemy at start so they show up only when triggered.
 	/// </summary>
 	public virtual void Start (){
-		int i = 0;
-		GameObject[] enemyList = mEnemis;
-		while (i < enemyList.Length) {
-			GameObject enemies = enemyList[i];
-			enemies.active = false;
-			i++;
-		}
+		foreach (GameObject enemy in mEnemis)
+			enemy.active = false;
 	}
 
 	public virtual void OnTriggerEnter (Collider other){
@@ -25,13 +20,8 @@ using UnityEngine;
 		if (!once && other.gameObject.layer == 18)
 		{
 			once = true;
-			int i = 0;
-			GameObject[] enemyList = mEnemis;
-			while (i < enemyList.Length) {
-				GameObject enemies = enemyList[i];
-				enemies.active = true;
-				i++;
-			}
+			foreach (GameObject enemy in mEnemis)
+				enemy.active = true;
 		}
 	}
 }
