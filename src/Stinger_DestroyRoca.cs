@@ -7,8 +7,6 @@ public class Stinger_DestroyRoca: MonoBehaviour {
     Transform zarzaAnim02;
     Animation anim01;
     
-    public Stinger_DestroyRoca() {
-    }
     public virtual void Start () {
         // Both children must exist by these names; the crumble model starts hidden.
         zarzaAnim01 = transform.FindChild("FB_Stinger_Rock_ANIM");

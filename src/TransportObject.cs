@@ -4,8 +4,6 @@ using UnityEngine;
 /// </summary>
 [System.Serializable]
 public class TransportObject: MonoBehaviour {
-    public TransportObject() {}
-    
     // Use this for initialization
     public virtual void Start () {
     }

@@ -3,8 +3,6 @@ using UnityEngine;
 [System.Serializable]
 public class badPlant: MonoBehaviour {
     public EnemyControllerBadPlant mPlant;
-    public badPlant() {
-    }
     // Use this for initialization
     public virtual void Start () {
     }

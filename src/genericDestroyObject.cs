@@ -5,8 +5,6 @@ using UnityEngine;
 /// </summary>
 [System.Serializable]
 public class genericDestroyObject: MonoBehaviour {
-    public genericDestroyObject() {}
-    
     // Use this for initialization
     public virtual void Start () {
     }
